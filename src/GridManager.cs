@@ -142,7 +142,7 @@ public class GridManager : MonoBehaviour
         {
             for (int j = 0; j <= 2; j++)
             {
-                if (startX == transform.position.x && startY == transform.position.y) //spawn 1 center terrain node with a castle on it
+                if (i == 1 && j == 1) //spawn 1 center terrain node with a castle on it
                 {
                     centerNode = createNode(startX, startY, tempTerrain);
                     nodes.Add(centerNode);
