@@ -25,6 +25,18 @@ public class PlayerService : MonoBehaviour, IService
     {
         serviceState = ServiceStateEnum.NOT_STARTED;
 
+        // Binary save file in the platform's persistent data folder.
+        dataPath = Application.persistentDataPath + "/PlayerData.dat";
+
+        // The Player starts from the cached values; Load below replaces it with the file's when
+        // there is one.
+        if (player == null)
+        {
+            player = new Player();
+
+            LoadFromCache();
+        }
+
         Load(true);
     }
 
@@ -32,18 +44,6 @@ public class PlayerService : MonoBehaviour, IService
     void Start()
     {
         serviceState = ServiceStateEnum.STARTING;
-
-        // Binary save file in the platform's persistent data folder.
-        dataPath = Application.persistentDataPath + "/PlayerData.dat";
-
-        // A Player already set by an earlier Load is kept; otherwise it starts from the cached
-        // values.
-        if (player == null)
-        {
-            player = new Player();
-
-            LoadFromCache();
-        }
 
         serviceEnum = ServiceEnum.PLAYER;
 
