@@ -90,63 +90,51 @@ namespace ES3Types
         }
     }
 
-    public class ES3Type_bool : ES3Type
+    // A plain value, written as itself.
+    public abstract class ES3PrimitiveType<TValue> : ES3Type
     {
-        public static ES3Type Instance = null;
-
-        public ES3Type_bool() : base(typeof(bool))
+        protected ES3PrimitiveType() : base(typeof(TValue))
         {
-            Instance = this;
         }
 
         public override void Write(object obj, ES3Writer writer)
         {
-            writer.node = JsonValue.Create((bool)obj);
+            writer.node = JsonValue.Create((TValue)obj);
         }
 
         public override object Read<T>(ES3Reader reader)
         {
-            return reader.node.GetValue<bool>();
+            return reader.node.GetValue<TValue>();
         }
     }
 
-    public class ES3Type_int : ES3Type
+    public class ES3Type_bool : ES3PrimitiveType<bool>
     {
         public static ES3Type Instance = null;
 
-        public ES3Type_int() : base(typeof(int))
+        public ES3Type_bool()
         {
             Instance = this;
-        }
-
-        public override void Write(object obj, ES3Writer writer)
-        {
-            writer.node = JsonValue.Create((int)obj);
-        }
-
-        public override object Read<T>(ES3Reader reader)
-        {
-            return reader.node.GetValue<int>();
         }
     }
 
-    public class ES3Type_float : ES3Type
+    public class ES3Type_int : ES3PrimitiveType<int>
     {
         public static ES3Type Instance = null;
 
-        public ES3Type_float() : base(typeof(float))
+        public ES3Type_int()
         {
             Instance = this;
         }
+    }
 
-        public override void Write(object obj, ES3Writer writer)
-        {
-            writer.node = JsonValue.Create((float)obj);
-        }
+    public class ES3Type_float : ES3PrimitiveType<float>
+    {
+        public static ES3Type Instance = null;
 
-        public override object Read<T>(ES3Reader reader)
+        public ES3Type_float()
         {
-            return reader.node.GetValue<float>();
+            Instance = this;
         }
     }
 
