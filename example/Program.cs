@@ -94,9 +94,10 @@ public static class Program
         Console.WriteLine("  Score " + scene.playerData.score + " | high score " + scene.playerData.highScore);
 
         Console.WriteLine("  Tiles (east, north):");
-        foreach (Node tile in scene.Tiles().OrderByDescending(tile => scene.Coordinates(tile.transform.position)[1]).ThenBy(tile => scene.Coordinates(tile.transform.position)[0]))
+        foreach (var placed in scene.Tiles().Select(tile => new { tile, at = scene.Coordinates(tile.transform.position) }).OrderByDescending(placed => placed.at[1]).ThenBy(placed => placed.at[0]))
         {
-            int[] at = scene.Coordinates(tile.transform.position);
+            Node tile = placed.tile;
+            int[] at = placed.at;
             string building = tile.building == null ? "" : " " + tile.building.GetComponent<Building>().buildingSO.buildingName;
             Console.WriteLine("    (" + at[0] + ", " + at[1] + ") " + (tile.terrain == null ? "empty" : tile.terrain.terrainName + building));
         }
