@@ -1,6 +1,7 @@
 // Stand-in for Unity (UnityEngine): Debug (to standard output), Time and Application.
 using System;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -30,9 +31,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        // Under the user's local application data, named as the project's player settings name it;
+        // Under the user's local application data, named after the running program's own assembly;
         // the host may point it elsewhere.
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DefaultCompany", "ReignsTownBuilder");
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DefaultCompany", Assembly.GetEntryAssembly().GetName().Name);
 
         public static string persistentDataPath
         {
