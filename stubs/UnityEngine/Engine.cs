@@ -16,8 +16,13 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
 
+        // The old scene's objects go as in a scene unload: each awoken behaviour gets OnDestroy.
         public static void NewScene()
         {
+            foreach (MonoBehaviour behaviour in Behaviours(scene).FindAll(behaviour => behaviour.awoken))
+            {
+                Call(behaviour, "OnDestroy");
+            }
             scene.Clear();
             coroutines.Clear();
             Object.ResetInstanceIDs();
