@@ -38,6 +38,15 @@ public class AudioService : MonoBehaviour, IService
         serviceState = ServiceStateEnum.RUNNING;
     }
 
+    private void OnDestroy()
+    {
+        // The broker outlives the scene, so the handlers are taken off when this object goes.
+        ActionEventBroker.Instance.LoadDataEvent -= OnLoadData;
+        ActionEventBroker.Instance.SaveDataEvent -= OnSaveData;
+        ActionEventBroker.Instance.StartUpEvent -= OnStartUp;
+        ActionEventBroker.Instance.PlaySoundEvent -= OnPlaySound;
+    }
+
     // EVENT CALLBACK FUNCTIONS
 
     private void OnLoadData(object sender, InfoEventArgs<ServiceEnum> e)

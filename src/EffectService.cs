@@ -36,6 +36,14 @@ public class EffectService : MonoBehaviour, IService
         serviceState = ServiceStateEnum.RUNNING;
     }
 
+    private void OnDestroy()
+    {
+        // The broker outlives the scene, so the handlers are taken off when this object goes.
+        ActionEventBroker.Instance.PlayEffectEvent -= OnPlayEffect;
+        ActionEventBroker.Instance.LoadDataEvent -= OnLoadData;
+        ActionEventBroker.Instance.SaveDataEvent -= OnSaveData;
+    }
+
     // EVENTS
 
     private void OnPlayEffect(object sender, InfoEventArgs<string, int> e)

@@ -58,6 +58,14 @@ public class PlayerService : MonoBehaviour, IService
         serviceState = ServiceStateEnum.RUNNING;
     }
 
+    private void OnDestroy()
+    {
+        // The broker outlives the scene, so the handlers are taken off when this object goes.
+        ActionEventBroker.Instance.LoadDataEvent -= OnLoadData;
+        ActionEventBroker.Instance.SaveDataEvent -= OnSaveData;
+        ActionEventBroker.Instance.UpdateScoreEvent -= OnUpdateScore;
+    }
+
     // EVENTS
 
     private void OnLoadData(object sender, InfoEventArgs<ServiceEnum> e)
