@@ -26,7 +26,7 @@ public class PlayerService : MonoBehaviour, IService
         serviceState = ServiceStateEnum.NOT_STARTED;
 
         // Binary save file in the platform's persistent data folder.
-        dataPath = Application.persistentDataPath + "/PlayerData.dat";
+        dataPath = Application.persistentDataPath + Constant.PLAYER_DATA_SAVE_PATH;
 
         // The Player starts from the cached values; Load below replaces it with the file's when
         // there is one.
