@@ -48,8 +48,7 @@ public class EffectService : MonoBehaviour, IService
 
     private void OnPlayEffect(object sender, InfoEventArgs<string, int> e)
     {
-        // The string payload is held as an object and is only printed.
-        object effect = e.info1;
+        string effect = e.info1;
         int handle = e.info2;
 
         Debug.Log("[OnPlayEffect] Received PlayEffectEvent with data: (" + effect + "," + handle + ")");
