@@ -251,7 +251,7 @@ public class Node : MonoBehaviour
         List<Constant.TERRAIN_TYPES> combinedList = new List<Constant.TERRAIN_TYPES>();
 
         // The first non-empty neighbour list seeds the set, and each later list narrows it. For
-        // example, N {Grass, Forest} and E {Forest, Water} leave {Forest}.
+        // example, N {Plains, Forest} and E {Forest, Water} leave {Forest}.
         if (nortTerrains.Count != 0)
         {
             combinedList = createClonedList(combinedList, nortTerrains);
